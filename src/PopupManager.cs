@@ -13,6 +13,8 @@ public class PopupManager : MonoBehaviour
     public void ShowItem(Interactable item) {
         // The item popup is the first child, so it must stay first in the hierarchy.
         gameObject.transform.GetChild(0).gameObject.SetActive(true);
+        description.text = item.description;
+        icon.sprite = item.icon;
     }
 
     internal void ClosePopup() {
