@@ -70,9 +70,8 @@ public class DaughterCall : TaskHandler
             times.Add(item);
         }
 
-        // The first line bypasses UpdateDialogueText, so its "||" is not converted and its time is
-        // never waited on.
-        dialogueBox.text = lines[currentText];
+        // The first line is shown at once; its time is never waited on.
+        UpdateDialogueText(lines[currentText]);
         canProceed = true;
         interactionButton.SetActive(true);
     }

@@ -155,7 +155,7 @@ public class TaskSceneTests : GameTest
     static DialogueCall Dialogue(string first)
     {
         var call = ScriptableObject.CreateInstance<DialogueCall>();
-        call.lines = new List<string> { first, "Hi mum||it's me", "Bye" };
+        call.lines = new List<string> { "Hello?||" + first, "Hi mum||it's me", "Bye" };
         call.times = new List<float> { 0, 0.5f, 0 };
         return call;
     }
@@ -184,7 +184,7 @@ public class TaskSceneTests : GameTest
     public void TheCallGoesLineByLineLockingTimedLinesAndEndsPastTheLast()
     {
         DaughterCall call = Call(0);
-        Assert.Equal("one", call.dialogueBox.text);
+        Assert.Equal("Hello?\none", call.dialogueBox.text);
         Assert.Equal(0.5f, Alpha(call));
         Tap(KeyCode.Space);
         Assert.Equal("Hi mum\nit's me", call.dialogueBox.text);
@@ -205,7 +205,7 @@ public class TaskSceneTests : GameTest
     public void OnDayThreeTheDoctorCallsAndThePictureDimsTheOtherWay()
     {
         DaughterCall call = Call(3);
-        Assert.Equal("four", call.dialogueBox.text);
+        Assert.Equal("Hello?\nfour", call.dialogueBox.text);
         Assert.Same(call.medicImage, call.callerPanel.GetComponent<Image>().sprite);
         Assert.Equal(1f, Alpha(call));
         Tap(KeyCode.Space);
@@ -218,7 +218,7 @@ public class TaskSceneTests : GameTest
     [InlineData(4, "five")]
     public void EachDayHasItsCall(int day, string first)
     {
-        Assert.Equal(first, Call(day).dialogueBox.text);
+        Assert.Equal("Hello?\n" + first, Call(day).dialogueBox.text);
     }
 
     static PlantWatering Plants(int day)
