@@ -33,8 +33,12 @@ while (!Engine.QuitCalled && (line = Console.ReadLine()) != null) {
         }
     } else {
         var keys = new KeyCode[words.Length];
-        if (!Array.TrueForAll(words, word => Enum.TryParse(word, true, out keys[Array.IndexOf(words, word)]))) {
-            screen.WriteLine("unknown key in: " + line);
+        int known = 0;
+        while (known < words.Length && Enum.TryParse(words[known], true, out keys[known])) {
+            known++;
+        }
+        if (known < words.Length) {
+            screen.WriteLine("unknown key: " + words[known]);
             continue;
         }
         Engine.Press(keys);

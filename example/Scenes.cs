@@ -78,7 +78,7 @@ public static class Scenes
     public static void HouseBase()
     {
         Make("GameManager").AddComponent<GameManager>();
-        var camera = Make("Main Camera", null, 0, 0);
+        var camera = Make("Main Camera");
         camera.transform.position = new Vector3(0, 0, -10);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();

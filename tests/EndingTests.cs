@@ -29,9 +29,9 @@ public class EndingTests : GameTest
 
         HoldFor(KeyCode.RightArrow, 0.5f);
         Engine.Run(2.5f);
-        Assert.Equal("", Engine.ActiveScene);
+        Assert.Equal("", Scene);
         Engine.Run(0.6f);
-        Assert.Equal("FineBastaCosi", Engine.ActiveScene);
+        Assert.Equal("FineBastaCosi", Scene);
     }
 
     [Fact]

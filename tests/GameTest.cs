@@ -13,14 +13,15 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-    protected const float Frame = 0.02f;
+    protected const float Frame = Engine.FrameTime;
 
     protected GameTest()
     {
         Engine.Reset();
-        Engine.FrameTime = Frame;
         Ring.ringing = false;
     }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
 
     /// <summary>The persistent managers, as the menu leaves them, on a day and task, coming from the house.</summary>
     protected static GameManager Begin(int day = 0, int task = 0)

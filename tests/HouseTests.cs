@@ -219,7 +219,7 @@ public class HouseTests : GameTest
         Engine.Run(4.1f);
         HoldFor(KeyCode.RightArrow, 1.6f);
         Tap(KeyCode.Space);
-        Assert.Equal("Breakfast", Engine.ActiveScene);
+        Assert.Equal("Breakfast", Scene);
         Assert.Equal("Level0", game.currentScene);
         Assert.Equal(2, game.currentTask);
         Assert.Equal(0, game.dayTime);
@@ -230,7 +230,7 @@ public class HouseTests : GameTest
         Object.FindObjectOfType<BreakfastTask>().TaskEnd();
         Engine.Step(Frame);
         Engine.Step(Frame);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
         Assert.Equal(spot, ThePlayer.transform.position);
         Assert.True(Object.FindObjectOfType<TaskManager>().taskList[2].isTaskActive);
     }
@@ -243,7 +243,7 @@ public class HouseTests : GameTest
         Engine.Step(Frame);
         closed.Activate();
         Engine.Step(Frame);
-        Assert.Equal("", Engine.ActiveScene);
+        Assert.Equal("", Scene);
         Assert.Equal(1, game.currentTask);
         Assert.True(Object.FindObjectOfType<PopupManager>().transform.GetChild(0).gameObject.activeSelf);
 
@@ -253,7 +253,7 @@ public class HouseTests : GameTest
         Engine.Step(Frame);
         Assert.Equal(1, game.dayTime);
         Assert.Equal(2, game.currentTask);
-        Assert.Equal("Breakfast", Engine.ActiveScene);
+        Assert.Equal("Breakfast", Scene);
     }
 
     [Fact]

@@ -14,12 +14,12 @@ public class MenuTests : GameTest
 
         Tap(KeyCode.Return);
         Assert.Same(menu.startGame, menu.panel.GetComponent<Image>().sprite);
-        Assert.Equal("MainMenu", Engine.ActiveScene);
+        Assert.Equal("MainMenu", Scene);
 
         Tap(KeyCode.Return);
         Assert.True(Playing("click"));
         Assert.False(Playing("menu"));
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]

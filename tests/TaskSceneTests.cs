@@ -27,7 +27,7 @@ public class TaskSceneTests : GameTest
         Tap(KeyCode.K);
         Assert.Equal(Color.green, items.GetChild(1).GetComponent<Image>().color);
         Engine.Step(Frame);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
         Assert.Contains(MessagesPanel.ProcessMessage("A3"), GameManager.instance.messages);
     }
 
@@ -42,11 +42,11 @@ public class TaskSceneTests : GameTest
         Assert.Equal(Color.white, items.GetChild(0).GetComponent<Image>().color);
         Tap(KeyCode.K);
         Engine.Step(Frame);
-        Assert.Equal("Breakfast", Engine.ActiveScene);
+        Assert.Equal("Breakfast", Scene);
         Tap(KeyCode.J);
         Tap(KeyCode.K);
         Engine.Step(Frame);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
         Assert.DoesNotContain(MessagesPanel.ProcessMessage("A3"), GameManager.instance.messages);
     }
 
@@ -63,10 +63,10 @@ public class TaskSceneTests : GameTest
         Tap(KeyCode.K);
         Tap(KeyCode.L);
         Engine.Step(Frame);
-        Assert.Equal("Breakfast", Engine.ActiveScene);
+        Assert.Equal("Breakfast", Scene);
         Tap(KeyCode.I);
         Engine.Step(Frame);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]
@@ -75,7 +75,7 @@ public class TaskSceneTests : GameTest
         Transform items = BreakfastItems(4);
         Assert.False(items.GetChild(0).gameObject.activeSelf);
         Tap(KeyCode.Z);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     static BagTask Bag(int day, int count)
@@ -120,7 +120,7 @@ public class TaskSceneTests : GameTest
         }
         Engine.Step(Frame);
         Assert.True(GameManager.instance.readyToHangOut);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]
@@ -198,7 +198,7 @@ public class TaskSceneTests : GameTest
         Assert.Equal("Bye", call.dialogueBox.text);
         Assert.Equal(0.5f, Alpha(call));
         Tap(KeyCode.Space);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]
@@ -258,7 +258,7 @@ public class TaskSceneTests : GameTest
         Engine.Run(0.5f);
         Assert.True(plants.actionBar.transform.localScale.y < 0.48f);
         Engine.Run(0.6f);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
         Assert.False(Playing("Water"));
     }
 
@@ -269,9 +269,9 @@ public class TaskSceneTests : GameTest
         Assert.Same(plants.flower2, plants.background.GetComponent<SpriteRenderer>().sprite);
         Engine.Run(5.1f);
         Assert.Equal(Color.clear, plants.rightBar.GetComponent<Image>().color);
-        Assert.Equal("", Engine.ActiveScene);
+        Assert.Equal("", Scene);
         Engine.Run(5f);
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]
@@ -289,7 +289,7 @@ public class TaskSceneTests : GameTest
         Assert.Same(plants.flower3, plants.background.GetComponent<SpriteRenderer>().sprite);
         Tap(KeyCode.Space);
         Engine.Run(1.1f);
-        Assert.Equal("Level6", Engine.ActiveScene);
+        Assert.Equal("Level6", Scene);
         Assert.Equal(6, GameManager.instance.currentDay);
         Assert.Equal(0, GameManager.instance.currentTask);
         Assert.True(GameManager.instance.firstLoading);
@@ -333,7 +333,7 @@ public class TaskSceneTests : GameTest
         Assert.Equal(0f, book.actionBar.transform.localScale.x);
         Underline(0.45f);
         Assert.True(Playing("bookClose"));
-        Assert.Equal("Level0", Engine.ActiveScene);
+        Assert.Equal("Level0", Scene);
     }
 
     [Fact]
@@ -362,7 +362,7 @@ public class TaskSceneTests : GameTest
         Book(4);
         Underline(0.45f);
         Underline(0.45f);
-        Assert.Equal("Level5", Engine.ActiveScene);
+        Assert.Equal("Level5", Scene);
         Assert.Equal(5, GameManager.instance.currentDay);
     }
 
@@ -388,7 +388,7 @@ public class TaskSceneTests : GameTest
         Assert.False(photo.photo.activeSelf);
         Assert.True(photo.retro.activeSelf);
         Tap(KeyCode.Space);
-        Assert.Equal("Level3", Engine.ActiveScene);
+        Assert.Equal("Level3", Scene);
         Assert.Equal(3, GameManager.instance.currentDay);
     }
 
