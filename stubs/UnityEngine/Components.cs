@@ -44,7 +44,7 @@ namespace UnityEngine
         public static Camera main {
             get {
                 foreach (GameObject go in Engine.objects)
-                    if (go.activeInHierarchy && go.tag == "MainCamera" && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
+                    if (go.activeInHierarchy && go.tag == "MainCamera" && go.GetComponent<Camera>() is Camera camera) return camera;
                 return null;
             }
         }
