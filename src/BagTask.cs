@@ -36,9 +36,11 @@ public class BagTask : TaskHandler
     {
         SetGameObjects();
         AudioManager.instance.LatePlay("bag");
-        for (int i = 0; i < elementsPanel.transform.childCount; i++) {
-            if (elementsPanel.transform.GetChild(i).gameObject.activeSelf) {
-                objects.Add(elementsPanel.transform.GetChild(i).GetComponent<BaseBagItems>());
+        if (objects.Count == 0) {
+            for (int i = 0; i < elementsPanel.transform.childCount; i++) {
+                if (elementsPanel.transform.GetChild(i).gameObject.activeSelf) {
+                    objects.Add(elementsPanel.transform.GetChild(i).GetComponent<BaseBagItems>());
+                }
             }
         }
         if (GameManager.instance.currentDay == 2) {

@@ -37,6 +37,7 @@ public class DaylightManager : MonoBehaviour
     {
         GameManager.instance.daylightManager = this;
         spriteRenderer = GetComponent<SpriteRenderer>();
+        startCamPos = Camera.main.transform.position;
         // Starts from the last saved colour so the tint carries over between scenes instead of
         // jumping.
         spriteRenderer.color = GameManager.instance.lastColor;

@@ -101,9 +101,8 @@ public class PlantWatering : TaskHandler
     {
         float speed = 0;
 
-        // GetButtonDown is true for one frame only, so each press adds a single upSpeed*deltaTime
-        // step. At 30 and 60 fps that is 0.5, and holding adds nothing.
-        if (Input.GetButtonDown(inputAxis)) {
+        // The bar rises at upSpeed per second for as long as the button is held.
+        if (Input.GetButton(inputAxis)) {
             speed = upSpeed;
         } else {
             speed = -downSpeed;

@@ -300,6 +300,17 @@ public class HouseTests : GameTest
     }
 
     [Fact]
+    public void BackInTheSameAfternoonLightTheCameraStays()
+    {
+        GameManager game = Room(1, 1);
+        game.dayTime = 1;
+        game.lastColor = Object.FindObjectOfType<DaylightManager>().afternoonLight;
+        Engine.Step(Frame);
+        Engine.Run(5f);
+        Assert.Equal(new Vector3(0, 0, -10), Camera.main.transform.position);
+    }
+
+    [Fact]
     public void WalkingThroughTheFlashWithInputOffTurnsTheHouseWhiteThenBackToAfternoon()
     {
         GameManager game = Room(1, 1);

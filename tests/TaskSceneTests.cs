@@ -150,6 +150,7 @@ public class TaskSceneTests : GameTest
         for (int i = 0; i < 8; i++) {
             Assert.Equal(active[i] == '1', bag.elementsPanel.transform.GetChild(i).gameObject.activeSelf);
         }
+        Assert.Equal(active.Replace("0", "").Length, bag.objects.Count);
     }
 
     static DialogueCall Dialogue(string first)
@@ -260,6 +261,14 @@ public class TaskSceneTests : GameTest
         Engine.Run(0.6f);
         Assert.Equal("Level0", Scene);
         Assert.False(Playing("Water"));
+    }
+
+    [Fact]
+    public void HoldingTheButtonKeepsRaisingTheBar()
+    {
+        PlantWatering plants = Plants(1);
+        HoldFor(KeyCode.Space, 0.04f);
+        Assert.Equal(1f, plants.actionBar.transform.localScale.y, 2);
     }
 
     [Fact]
