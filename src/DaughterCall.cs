@@ -29,7 +29,7 @@ public class DaughterCall : TaskHandler
     bool canProceed;
     [SerializeField] float timer;
     public float baseWaitTime = 0.4f;
-    int ciccio = 1;
+    int callerLineParity = 1;
 
     // Start is called before the first frame update
     void Start()
@@ -40,7 +40,7 @@ public class DaughterCall : TaskHandler
         timer = 0;
         currentText = 0;
         // dayOne is the fallback. currentDay 1 to 4 select dayTwo to dayFive, and day 3 also shows
-        // the medic image opaque and sets ciccio to 0.
+        // the medic image opaque and sets callerLineParity to 0.
         DialogueCall call = dayOne;
         if (GameManager.instance.currentDay == 1)
         {
@@ -53,7 +53,7 @@ public class DaughterCall : TaskHandler
             call = dayFour;
             callerPanel.GetComponent<Image>().sprite = medicImage;
             callerPanel.GetComponent<Image>().color = new Color(1,1,1,1f);
-            ciccio = 0;
+            callerLineParity = 0;
         }else
 			callerPanel.GetComponent<Image>().color = new Color(1,1,1,0.5f);
         if(GameManager.instance.currentDay == 4) { 
@@ -84,7 +84,7 @@ public class DaughterCall : TaskHandler
             if (Input.GetKeyDown(interactionKey))
             {
                 currentText++;
-				if(currentText%2==ciccio)
+				if(currentText%2==callerLineParity)
 					callerPanel.GetComponent<Image>().color = new Color(1,1,1,1f);
 				else
 					callerPanel.GetComponent<Image>().color = new Color(1,1,1,0.5f);
