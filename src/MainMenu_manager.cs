@@ -6,7 +6,7 @@ public class MainMenu_manager : MonoBehaviour
     public Sprite startGame;
     public GameObject panel;
 
-    private bool step2;
+    private bool startGameShown;
     // Start is called before the first frame update
     void Start()
     {
@@ -16,9 +16,9 @@ public class MainMenu_manager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // step2 is checked before anyKeyDown sets it, so the first key press only swaps the panel
-        // sprite. Return or Escape act from the next press on.
-        if (step2)
+        // startGameShown is checked before anyKeyDown sets it, so the first key press only swaps the
+        // panel sprite. Return or Escape act from the next press on.
+        if (startGameShown)
         {
             if (Input.GetKeyDown(KeyCode.Return))
                 LoadScene(1);
@@ -29,7 +29,7 @@ public class MainMenu_manager : MonoBehaviour
         if (Input.anyKeyDown)
         {
             panel.GetComponent<Image>().sprite = startGame;
-            step2 = true;
+            startGameShown = true;
         }
 
     }
