@@ -55,7 +55,6 @@ public class PlantWatering : TaskHandler
     {
         AudioManager.instance.Play("Water");
         SpriteRenderer image = background.GetComponent<SpriteRenderer>();
-        image.sprite = background.GetComponent<SpriteRenderer>().sprite;
 		// Background by day: flower1 up to day 1, flower2 for days 2 to 4, flower3 after 4.
 		if (GameManager.instance.currentDay <= 1)
 			image.sprite = flower1;

@@ -55,7 +55,7 @@ public class Ring : Interactable {
     /// </summary>
     IEnumerator SpawnMusic() {
         yield return new WaitForSeconds(1f);
-        GameObject note = Instantiate(musicalNote,transform.position, Quaternion.identity);
+        Instantiate(musicalNote,transform.position, Quaternion.identity);
         if (ringing) {
             StartCoroutine(SpawnMusic());
         } else {
