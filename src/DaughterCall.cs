@@ -52,7 +52,7 @@ public class DaughterCall : TaskHandler
         if (GameManager.instance.currentDay == 3) {
             call = dayFour;
             callerPanel.GetComponent<Image>().sprite = medicImage;
-            callerPanel.GetComponent<Image>().color = new Color(1,1,1,1f);
+            callerPanel.GetComponent<Image>().color = Color.white;
             callerLineParity = 0;
         }else
 			callerPanel.GetComponent<Image>().color = new Color(1,1,1,0.5f);
@@ -85,7 +85,7 @@ public class DaughterCall : TaskHandler
             {
                 currentText++;
 				if(currentText%2==callerLineParity)
-					callerPanel.GetComponent<Image>().color = new Color(1,1,1,1f);
+					callerPanel.GetComponent<Image>().color = Color.white;
 				else
 					callerPanel.GetComponent<Image>().color = new Color(1,1,1,0.5f);
                 if (currentText < lines.Count)

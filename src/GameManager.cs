@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
         Debug.Log("STOPPO PLAYER");
         if (player != null) {
             player.isInputEnable = false;
-            player.transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
+            player.transform.gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             player.horizontal = 0;
             player.transform.gameObject.GetComponent<Animator>().speed = 0;
         }
