@@ -120,7 +120,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Engine.down.Contains(key);
         public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
         /// <summary>"Jump" is Space.</summary>
-        public static bool GetButtonDown(string buttonName) => buttonName == "Jump" && GetKeyDown(KeyCode.Space);
         public static bool GetButton(string buttonName) => buttonName == "Jump" && GetKey(KeyCode.Space);
 
         /// <summary>"Horizontal": the left and right arrows, A and D; "Vertical": the up and down arrows, W and S.</summary>
