@@ -29,7 +29,7 @@ public class DaylightManager : MonoBehaviour
     public float lerpTime = 4f;
     private bool goingUp = true;
 
-    private Vector3 startCamPos = Vector3.forward;
+    private Vector3 startCamPos;
 
 
     // Start is called before the first frame update
@@ -68,11 +68,6 @@ public class DaylightManager : MonoBehaviour
     {
         // Waits while any message is queued, so transitions never run under dialogue.
         if (spriteRenderer.color != finalColor && GameManager.instance.messages.Count <= 0) {
-
-           // Vector3.forward marks the start position as not yet captured.
-           if (startCamPos == Vector3.forward) {
-                startCamPos = Camera.main.transform.position;
-           }
 
             //Time increment
             if (GameManager.instance.dayTime > 0 && GameManager.instance.endOfTheDay == false && GameManager.instance.currentDay != 4 ) {
